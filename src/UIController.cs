@@ -188,7 +188,10 @@ public class UIController : MonoBehaviour
 
     public void Resume()
     {
-        BackgroundForest.Play();
+        if (PlayerPrefs.GetInt("LevelID", 0) != 2)
+        {
+            BackgroundForest.Play();
+        }
         Time.timeScale = 1;
         PauseMenu.SetActive(false);
     }

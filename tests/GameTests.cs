@@ -255,6 +255,10 @@ public class GameTests
         Play("Exit");
         Assert.Equal("Inicio", Scene);
         Assert.Equal(1, Time.timeScale);
+        PlayerPrefs.SetInt("LevelID", 2);
+        Open("Game3");
+        Play("onTapStart", "SetPause", "Resume");
+        Assert.False(Get<AudioSource>("BackgroundForest").isPlaying);
     }
 
     // The rules that the jobs rest on.
