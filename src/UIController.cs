@@ -44,10 +44,10 @@ public class UIController : MonoBehaviour
         Time.timeScale = 1;
         // A short forward pulse of 0.15 s, then the axis returns to zero.
         UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetAxisPositive("Vertical");
-        StartCoroutine(changeCanCol(0.15f));
+        StartCoroutine(endForwardPulse(0.15f));
     }
 
-    IEnumerator changeCanCol(float delay)
+    IEnumerator endForwardPulse(float delay)
     {
         yield return new WaitForSeconds(delay);
         UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetAxisZero("Vertical");
