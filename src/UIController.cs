@@ -138,7 +138,7 @@ public class UIController : MonoBehaviour
 
     }
 
-    public string ReadCurrentTIme()
+    public string ReadCurrentTime()
     {
 
         string tempMin;
@@ -175,7 +175,7 @@ public class UIController : MonoBehaviour
         // The save comes before the read, so BEST already includes this run.
         SaveBestTime();
         bestTime.text = "BEST: " + ReadBestTime();
-        currentTime.text = "CURRENT: " + ReadCurrentTIme();
+        currentTime.text = "CURRENT: " + ReadCurrentTime();
 
     }
 
