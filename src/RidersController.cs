@@ -21,7 +21,7 @@ public class RidersController : MonoBehaviour, AdMobVideoRewardScript.IAdMobVide
 
 	private int riderActual;
 
-	private bool onRewarded;
+	private bool rewarded;
 
 	/// <summary>
 	/// Rider 1 always starts unlocked; riders 2 and 3 count as locked unless a stored 0 says
@@ -148,7 +148,7 @@ public class RidersController : MonoBehaviour, AdMobVideoRewardScript.IAdMobVide
 	/// hides the dialog.
 	/// </summary>
 	public void OnAdReceiveReward () {
-		onRewarded = true;
+		rewarded = true;
 	}
 
 	public void OnAdCloseReward () {
@@ -156,8 +156,8 @@ public class RidersController : MonoBehaviour, AdMobVideoRewardScript.IAdMobVide
 	}
 
 	void doRewarded(){
-		if (onRewarded) {
-			onRewarded = false;
+		if (rewarded) {
+			rewarded = false;
 			doUnlock ();
 		} else {
 			unlockEmer.SetActive (false);
